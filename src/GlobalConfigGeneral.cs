@@ -5,14 +5,13 @@ namespace PuntoExe.Patterns.PXTools.Helper
 	/// <summary>
 	/// The General section of the pattern settings, loaded once per render by FromXml.
 	/// </summary>
-	public class GlobalConfigGeneral
+	public class GlobalConfigGeneral : SettingsSection
 	{
 		private static GlobalConfigGeneral config;
-		private readonly XmlNode section;
 
 		private GlobalConfigGeneral(XmlNode section)
+			: base(section)
 		{
-			this.section = section;
 		}
 
 		public static GlobalConfigGeneral Config
@@ -31,15 +30,6 @@ namespace PuntoExe.Patterns.PXTools.Helper
 		public XmlNodeList ContextVariables(Global.Platform platform)
 		{
 			return section.SelectNodes("ContextVariables/" + platform + "/ContextVariable");
-		}
-
-		/// <summary>
-		/// Text of the setting at path, or "" when it is missing.
-		/// </summary>
-		public string Value(string path)
-		{
-			XmlNode node = section.SelectSingleNode(path);
-			return node == null ? string.Empty : node.InnerText;
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System.Xml;
+using PuntoExe.Patterns.PXTools.Helper;
 
 namespace PuntoExe.Patterns.PXParameterRequest.Helpers
 {
@@ -6,14 +7,13 @@ namespace PuntoExe.Patterns.PXParameterRequest.Helpers
 	/// The ParameterRequest section of the pattern settings: theme classes, grid settings and the
 	/// web form layout. Loaded once per render by FromXml.
 	/// </summary>
-	public class GlobalParameterRequestConfig
+	public class GlobalParameterRequestConfig : SettingsSection
 	{
 		private static GlobalParameterRequestConfig config;
-		private readonly XmlNode section;
 
 		private GlobalParameterRequestConfig(XmlNode section)
+			: base(section)
 		{
-			this.section = section;
 		}
 
 		public static GlobalParameterRequestConfig Config
@@ -45,12 +45,6 @@ namespace PuntoExe.Patterns.PXParameterRequest.Helpers
 		public string Layout()
 		{
 			return Value("WebForm").Trim();
-		}
-
-		private string Value(string path)
-		{
-			XmlNode node = section.SelectSingleNode(path);
-			return node == null ? string.Empty : node.InnerText;
 		}
 	}
 }

@@ -2,7 +2,6 @@
 // the compiled templates implement. The host's engine is not here; this one only renders.
 using System;
 using System.IO;
-using System.Reflection;
 using Artech.Helper;
 
 namespace Artech.TemplateEngine
@@ -49,10 +48,7 @@ namespace Artech.TemplateEngine
 		/// </summary>
 		public void SetProperty(string name, object value)
 		{
-			PropertyInfo property = GetType().GetProperty(name);
-			if (property == null)
-				throw new ArgumentException("Unknown template property: " + name, "name");
-			property.SetValue(this, value);
+			GetType().GetProperty(name).SetValue(this, value);
 		}
 
 		/// <summary>

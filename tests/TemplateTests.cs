@@ -175,23 +175,23 @@ namespace PXParameterRequest.Tests
 		[Fact]
 		public void SecurityBlockCallsContextVariablesAndTheCheckWhereTheTypeNeedsIt()
 		{
-			Func<string, Global.ObjType, Global.Platform, string> render = delegate (string settings, Global.ObjType type, Global.Platform platform)
-			{
-				GlobalConfigGeneral.FromXml(LoadXml(settings));
-				Template template = TemplatesClassesFactory.GetTemplateInstance("SecurityBlock");
-				template.SetProperty("ObjType", type);
-				template.SetProperty("Platform", platform);
-				return Host.Render(template);
-			};
-
 			Assert.Equal("\r\n\t// Context Variables Initialization.\r\n\tLoadWeb.Call(&WebCtx)\r\n"
 				+ "\r\n\t// Security Control.\r\n\tChk.Call(&Pgmname, &Mode, &IsAuthorized)\r\n"
 				+ "\tIf &IsAuthorized = Boolean.False\r\n\t\tNoAuth.Call(&Pgmname)\r\n\tEndif\r\n",
-				render(Host.Settings, Global.ObjType.ProcedureView, Global.Platform.Web));
+				Security(Host.Settings, Global.ObjType.ProcedureView, Global.Platform.Web));
 			Assert.Contains("\tChk.Call(&Pgmname, &IsAuthorized)\r\n",
-				render(Host.Settings.Replace("&amp;Mode", " "), Global.ObjType.ProcedureView, Global.Platform.Web));
+				Security(Host.Settings.Replace("&amp;Mode", " "), Global.ObjType.ProcedureView, Global.Platform.Web));
 			Assert.Equal("\r\n\t// Context Variables Initialization.\r\n\tLoadWin.Call(&WinCtx)\r\n",
-				render(Host.Settings, Global.ObjType.WorkWithView, Global.Platform.Win));
+				Security(Host.Settings, Global.ObjType.WorkWithView, Global.Platform.Win));
+		}
+
+		private static string Security(string settings, Global.ObjType type, Global.Platform platform)
+		{
+			GlobalConfigGeneral.FromXml(LoadXml(settings));
+			Template template = TemplatesClassesFactory.GetTemplateInstance("SecurityBlock");
+			template.SetProperty("ObjType", type);
+			template.SetProperty("Platform", platform);
+			return Host.Render(template);
 		}
 
 		private static XmlDocument LoadXml(string xml)
