@@ -162,7 +162,7 @@ namespace PXParameterRequest.Tests
 			InOrder(table, "<TD  colspan=\"4\" class=\"cCat\">", "<TEXTBLOCK name=\"CategoryText1\" class=\"cCatText\">Period</TEXTBLOCK>",
 				"<TEXTBLOCK name=\"LabelText2\" class=\"cLabel\">From</TEXTBLOCK>", "<VARIABLE name=\"From\"", "<VARIABLE name=\"To\"",
 				"<TD  colspan=\"3\" class=\"cAttCell\">", "<VARIABLE name=\"Solo\"",
-				"Only", "<TD  colspan=\"3\">", "labels",
+				"Only", "<TD  colspan=\"3\">", "<TD class=\"cLabelCell\">", "labels",
 				"<FIELDSET class=\"cRect\"><LEGEND>Box</LEGEND>", "<ATTRIBUTE name=\"Dept\"", "</FIELDSET>",
 				"width='30%'", "<VARIABLE name=\"A\"", "<VARIABLE name=\"B\"",
 				"<TEXTBLOCK name=\"LabelText5\" class=\"cLabel\"> </TEXTBLOCK>",
