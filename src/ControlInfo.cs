@@ -32,8 +32,9 @@ namespace PuntoExe.Patterns.PXTools.Helper
 		public static string VariableInWebpanelGrid(XmlNode node, ObjectVariables vars)
 		{
 			Dictionary<string, object> properties = ColumnProperties(node);
-			if (vars.TypeOf(Global.NodeName(node)) != string.Empty)
-				properties["DataType"] = vars.TypeOf(Global.NodeName(node));
+			string type = vars.TypeOf(Global.NodeName(node));
+			if (type != string.Empty)
+				properties["DataType"] = type;
 			return WebForm.Variable(Global.NodeName(node), ControlClass(node, null), null, properties);
 		}
 
