@@ -93,7 +93,7 @@ namespace PuntoExe.Patterns.PXParameterRequest.Helpers
 			{
 				if (HasLabelCell(child, index))
 					columns++;
-				if (HasDataCell(row, child, index))
+				if (HasDataCell(child, index))
 					columns++;
 				index++;
 			}
@@ -106,7 +106,7 @@ namespace PuntoExe.Patterns.PXParameterRequest.Helpers
 			int index = 0;
 			foreach (XmlNode child in row)
 			{
-				if (HasDataCell(row, child, index))
+				if (HasDataCell(child, index))
 					last = child;
 				index++;
 			}
@@ -124,16 +124,16 @@ namespace PuntoExe.Patterns.PXParameterRequest.Helpers
 
 		/// <summary>
 		/// The first child has a data cell unless it is a label without data; a later label has one
-		/// when the row carries data attributes; any other later child always has one.
+		/// when it carries data attributes; any other later child always has one.
 		/// </summary>
-		private static bool HasDataCell(XmlNode row, XmlNode child, int index)
+		private static bool HasDataCell(XmlNode child, int index)
 		{
 			if (index == 0)
 				return !(child.Name == "label" && Global.AttributeValue(child, "descriptionData") == string.Empty)
 					|| Global.AttributeValue(child, "nameData") != string.Empty;
 			if (child.Name == "label")
-				return Global.AttributeValue(row, "descriptionData") != string.Empty
-					|| Global.AttributeValue(row, "nameData") != string.Empty;
+				return Global.AttributeValue(child, "descriptionData") != string.Empty
+					|| Global.AttributeValue(child, "nameData") != string.Empty;
 			return true;
 		}
 	}

@@ -318,12 +318,12 @@ namespace Artech.TemplateEngine
                             if( child.Name == "label" ) 
                             {
                                 bool Independent = false;
-                                // Independent is decided by the row's descriptionData and
-                                // nameData, not by the child's.
-                                if( Global.AttributeValue( formChild, "descriptionData") != string.Empty || Global.AttributeValue( formChild, "nameData") != string.Empty )
+                                // Independent is decided by the label's own descriptionData and
+                                // nameData, as hasLabel is.
+                                if( Global.AttributeValue( child, "descriptionData") != string.Empty || Global.AttributeValue( child, "nameData") != string.Empty )
                                     Independent = true;
                                 // The first label was already written in the leading label cell,
-                                // so nothing is output for it here unless the row carries data
+                                // so nothing is output for it here unless it carries data
                                 // attributes.
                                 if( i == 0 && !Independent ) 
                                 {

@@ -151,14 +151,16 @@ namespace PXParameterRequest.Tests
 		<label description='Total' descriptionData='9' nameData='Sum'/>
 		<action name='Go' controlType='Image' image='go.gif'/>
 		<variable name='Who' description='Who'/>
+		<row descriptionData='x'><label description='Lone'/><variable name='V' description='V'/></row>
 	</attributes></layout>
 	<prompts><prompt control='Who' image='p.gif'/></prompts>
 </level>");
 			string table = Host.RequestTable(parameters);
 
 			List<int> spans = RowSpans(table, 2);
-			Assert.Equal(10, spans.Count);
+			Assert.Equal(11, spans.Count);
 			Assert.All(spans, span => Assert.Equal(4, span));
+			Assert.DoesNotMatch(@"(</TD>|<TR>)\s*<TEXTBLOCK", table);
 			InOrder(table, "<TD  colspan=\"4\" class=\"cCat\">", "<TEXTBLOCK name=\"CategoryText1\" class=\"cCatText\">Period</TEXTBLOCK>",
 				"<TEXTBLOCK name=\"LabelText2\" class=\"cLabel\">From</TEXTBLOCK>", "<VARIABLE name=\"From\"", "<VARIABLE name=\"To\"",
 				"<TD  colspan=\"3\" class=\"cAttCell\">", "<VARIABLE name=\"Solo\"",
