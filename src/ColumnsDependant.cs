@@ -93,7 +93,7 @@ namespace PuntoExe.Patterns.PXParameterRequest.Helpers
 			{
 				if (HasLabelCell(child, index))
 					columns++;
-				if (HasDataCell(child, index))
+				if (HasDataCell(child))
 					columns++;
 				index++;
 			}
@@ -103,12 +103,10 @@ namespace PuntoExe.Patterns.PXParameterRequest.Helpers
 		private static XmlNode LastDataChild(XmlNode row)
 		{
 			XmlNode last = null;
-			int index = 0;
 			foreach (XmlNode child in row)
 			{
-				if (HasDataCell(child, index))
+				if (HasDataCell(child))
 					last = child;
-				index++;
 			}
 			return last;
 		}
@@ -123,18 +121,12 @@ namespace PuntoExe.Patterns.PXParameterRequest.Helpers
 		}
 
 		/// <summary>
-		/// The first child has a data cell unless it is a label without data; a later label has one
-		/// when it carries data attributes; any other later child always has one.
+		/// Every child has a data cell unless it is a label without data attributes.
 		/// </summary>
-		private static bool HasDataCell(XmlNode child, int index)
+		private static bool HasDataCell(XmlNode child)
 		{
-			if (index == 0)
-				return !(child.Name == "label" && Global.AttributeValue(child, "descriptionData") == string.Empty)
-					|| Global.AttributeValue(child, "nameData") != string.Empty;
-			if (child.Name == "label")
-				return Global.AttributeValue(child, "descriptionData") != string.Empty
-					|| Global.AttributeValue(child, "nameData") != string.Empty;
-			return true;
+			return !(child.Name == "label" && Global.AttributeValue(child, "descriptionData") == string.Empty)
+				|| Global.AttributeValue(child, "nameData") != string.Empty;
 		}
 	}
 }
