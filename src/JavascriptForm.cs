@@ -106,8 +106,7 @@ namespace Artech.TemplateEngine
         /// </summary>
         private static PropertyTable CreatePropertiesTable()
         {
-            PropertyTable pt = new PropertyTable();
-            return pt;
+            return new PropertyTable();
         }
 
 

@@ -325,10 +325,8 @@ namespace Artech.TemplateEngine
                                 // The first label was already written in the leading label cell,
                                 // so nothing is output for it here unless it carries data
                                 // attributes.
-                                if( i == 0 && !Independent ) 
+                                if( i != 0 || Independent ) 
                                 {
-                                }
-                                else {
                                     if( i != 0 ) 
                                     {
                                         _TitleText = "";
@@ -776,8 +774,7 @@ namespace Artech.TemplateEngine
             table.Properties.Add(spec);
             spec = new PropertySpec("FormCaption", typeof(string), "", "");
             table.Properties.Add(spec);
-            string defaultFormCaption = "";
-            table["FormCaption"] = defaultFormCaption;
+            table["FormCaption"] = "";
             spec = new PropertySpec("emptyLabels", typeof(ArrayList), "", "");
             table.Properties.Add(spec);
             spec = new PropertySpec("formImageActions", typeof(ImageActions), "", "");

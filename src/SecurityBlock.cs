@@ -107,13 +107,13 @@ namespace Artech.TemplateEngine
             // The cast unboxes whatever the table holds under "ObjType", so a value of another
             // type fails here rather than when it is stored.
             get { return (Global.ObjType)(this.m_Properties["ObjType"]); }
-            set { this.m_Properties["ObjType"] = (Global.ObjType)value; }
+            set { this.m_Properties["ObjType"] = value; }
         }
         [System.ComponentModel.Description("")]
         public virtual Global.Platform Platform
         {
             get { return (Global.Platform)(this.m_Properties["Platform"]); }
-            set { this.m_Properties["Platform"] = (Global.Platform)value; }
+            set { this.m_Properties["Platform"] = value; }
         }
 
 		#endregion
