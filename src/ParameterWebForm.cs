@@ -148,7 +148,7 @@ namespace Artech.TemplateEngine
 				Write(writer, "\r\n");
 			}
 			string themeClass = Global.AttributeValue(dktParameters.LayoutNode, "themeClass");
-            TemplateHelperWebFormResult whlap;
+            TemplateHelperWebFormResult webFormElement;
             dktParameters.TemplateHelper.OpenWebForm();
             // An empty themeClass keeps the default class of MainTable.
             if (!string.Equals(themeClass, string.Empty)) dktParameters.TemplateHelper.ChangeClassWebFormId("MainTable", themeClass);
@@ -165,12 +165,12 @@ namespace Artech.TemplateEngine
 			}
             // Primes the loop: each element's HtmlPrevious is written before the element itself,
             // and the end marker's HtmlPrevious is written after the loop.
-            whlap = dktParameters.TemplateHelper.NextWebFormElement();
-            while (whlap.ElementType != TemplateElementType.WebForm_FormEnd)
+            webFormElement = dktParameters.TemplateHelper.NextWebFormElement();
+            while (webFormElement.ElementType != TemplateElementType.WebForm_FormEnd)
 			{
-				Write(writer, whlap.HtmlPrevious);
+				Write(writer, webFormElement.HtmlPrevious);
 				Write(writer, "\r\n");
-				switch (whlap.ElementType)
+				switch (webFormElement.ElementType)
 				{
     				case TemplateElementType.ParameterForm: 
 						CompileParameterForm();
@@ -230,11 +230,11 @@ namespace Artech.TemplateEngine
 						}
 						break;
 				}
-                whlap = dktParameters.TemplateHelper.NextWebFormElement();
+                webFormElement = dktParameters.TemplateHelper.NextWebFormElement();
 			}
 			// HTML that comes before the form end marker; without this write the markup closing
 			// the helper's layout is lost.
-			Write(writer, whlap.HtmlPrevious);
+			Write(writer, webFormElement.HtmlPrevious);
 			Write(writer, "\r\n");
 
 			CompileJavascriptForm();
